@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Kinds of power-up.
+/// </summary>
+public enum Boost_Type
+{
+
+	bomb, wall,god, crystall
+
+}
