@@ -66,10 +66,10 @@ public class Gift_Manager : MonoBehaviour {
 				MENU.active = false;
 				break;
 			case 2:
-				Show_Advertisement();       
-				// Only the ad callbacks or a failed CouldShowAd check set MENU.active back to
-				// true, so an ad that never reports back leaves the menu locked.
+				// Cleared before the check, so a failed CouldShowAd sets MENU.active back to true
+				// and a shown ad keeps the menu locked until its callbacks come.
 				MENU.active = false;
+				Show_Advertisement();       
 				break;
 			case 4:
 				break;			
