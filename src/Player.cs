@@ -147,9 +147,9 @@ public class Player : MonoBehaviour
 		if( char_rigid.GetComponent<Animation>() != null )
 		{
 			char_anim = char_rigid.GetComponent<Animation>();
-			// Clip names are built from the instance name, including any suffix Instantiate adds.
-			clip_in = char_rigid.name + "-1";
-			clip_out = char_rigid.name + "-2";
+			// Clip names are built from the prefab's name, without the suffix Instantiate adds.
+			clip_in = char_rigid.name.Replace("(Clone)", "") + "-1";
+			clip_out = char_rigid.name.Replace("(Clone)", "") + "-2";
 		}
 		go.transform.SetParent(transform);
 		Reset();
