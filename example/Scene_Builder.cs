@@ -58,7 +58,9 @@ public static class Scene_Builder
 		GameObject in_game_ui = Make("in_game_ui", rig, Vector3.zero);
 		GameObject score_ui = Make("score_ui", in_game_ui, new Vector3(0f, 7f, 0f));
 		TextMesh score_text = Text("score", score_ui, Vector3.zero, "0");
-		score_text.gameObject.AddComponent<Text_Rend_Order>().layer = "UI";
+		Text_Rend_Order score_order = score_text.gameObject.AddComponent<Text_Rend_Order>();
+		score_order.layer = "UI";
+		score_order.order = 2;
 		GameObject in_game_crystall = Make("in_game_crystall", in_game_ui, new Vector3(-8.24f, 9.4f, 15.61f));
 		TextMesh in_game_crystalls = Text("in_game_crystalls", in_game_crystall, Vector3.zero, "0");
 		in_game_ui.SetActive(false);
@@ -86,9 +88,13 @@ public static class Scene_Builder
 		Host.Set_Field(player, "ray_down_point", Make("ray_down_point", player_go, new Vector3(0f, 0.6f, 0f)).transform);
 		player.shadow = Make("shadow", player_go, new Vector3(0f, 0.51f, 0f));
 		player.shadow.AddComponent<MeshRenderer>();
-		player.shadow.AddComponent<Mesh_Rend_Order>().layer = "Shadow";
+		Mesh_Rend_Order shadow_order = player.shadow.AddComponent<Mesh_Rend_Order>();
+		shadow_order.layer = "Shadow";
+		shadow_order.order = 1;
 		player.psys = Particles(Make("psys", player_go, Vector3.zero));
-		player.psys.gameObject.AddComponent<Particle_order>()._name = "Particles";
+		Particle_order psys_order = player.psys.gameObject.AddComponent<Particle_order>();
+		psys_order._name = "Particles";
+		psys_order.order = 3;
 		player.psys_god = Particles(Make("psys_god", player_go, Vector3.zero));
 		player.psys_god.gameObject.SetActive(false);
 		player.mat = new Material();
