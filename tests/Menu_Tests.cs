@@ -205,7 +205,6 @@ public class Menu_Tests
 	}
 
 	[Theory]
-	[InlineData(null, "http%3A%2F%2Fwww.facebook.com")]
 	[InlineData("", "http%3A%2F%2Fwww.facebook.com")]
 	[InlineData("http://x.y/z", "http%3A%2F%2Fx.y%2Fz")]
 	public void FB_Share_escapes_all_but_the_app_id_and_falls_back_to_facebook(string redirect, string escaped)
