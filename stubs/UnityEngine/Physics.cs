@@ -184,6 +184,7 @@ namespace UnityEngine
 				}
 			}
 			List<Collider> colliders = Live_Colliders();
+			Dictionary<Collider, Rigidbody> bodies = colliders.ToDictionary(c => c, Body);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
@@ -195,7 +196,7 @@ namespace UnityEngine
 					{
 						continue;
 					}
-					Rigidbody body_a = Body(a), body_b = Body(b);
+					Rigidbody body_a = bodies[a], body_b = bodies[b];
 					if (body_a == null && body_b == null || body_a == body_b || !Overlap(a, b))
 					{
 						continue;

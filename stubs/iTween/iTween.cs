@@ -111,10 +111,7 @@ public static class iTween
 		runner.time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
 		runner.ease = Read_Ease(args["easetype"]);
 		runner.is_local = args.ContainsKey("islocal") && Convert.ToBoolean(args["islocal"]);
-		if (!iTween_Runner.runners.Contains(runner))
-		{
-			iTween_Runner.runners.Add(runner);
-		}
+		iTween_Runner.runners.Add(runner);
 		return runner;
 	}
 
@@ -213,14 +210,6 @@ public class iTween_Runner : MonoBehaviour
 	Vector3 end_vector;
 	SpriteRenderer sprite_renderer;
 	Renderer mesh_renderer;
-
-	void Awake()
-	{
-		if (!runners.Contains(this))
-		{
-			runners.Add(this);
-		}
-	}
 
 	void Update()
 	{
