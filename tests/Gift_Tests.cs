@@ -93,7 +93,7 @@ public class Gift_Tests
 		Game.Play();
 		Gift_Manager gift = Game.Get<Gift_Manager>();
 		gift.current_gift = 1;
-		PlayerPrefs.SetString("gift_last_time", DateTime.Now.AddHours(-1).ToBinary().ToString());
+		// No claim yet: the first launch's timestamp is the one read.
 		Fall_Off();
 		Assert.True(Game.Object("free").activeInHierarchy);
 		Game.Run("click gift", "wait 3.6");
