@@ -43,7 +43,7 @@ public class Booster : MonoBehaviour
 				p._Set_Gode_Mode( time );
 				break;
 			case Boost_Type.wall: 
-				GameObject wall = Instantiate( spawn ) as GameObject;
+				GameObject wall = Instantiate( spawn );
 				wall.transform.SetParent( GameObject.Find("_Boosters").transform );
 				// The wall lasts one second longer than the booster's time.
 				Destroy( wall, time + 1 );

@@ -85,8 +85,7 @@ public class Gift_Manager : MonoBehaviour {
 				gift_current_time = System.DateTime.Now;
 				// The stored value is DateTime.ToBinary() written as text by Blow_Gift, so the
 				// timestamp round-trips through FromBinary.
-				Int64 timedBackInt = Convert.ToInt64(PlayerPrefs.GetString("gift_last_time"));
-				gift_last_time = DateTime.FromBinary(timedBackInt);
+				gift_last_time = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("gift_last_time")));
 				time_difference = gift_current_time.Subtract(gift_last_time);
 
 				Debug.Log(time_difference);

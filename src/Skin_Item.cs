@@ -36,7 +36,7 @@ public class Skin_Item : MonoBehaviour
 
 	void select_inital_skin()
 	{
-		GameObject go = Instantiate( prefab ) as GameObject;
+		GameObject go = Instantiate( prefab );
 		Player p = GameObject.Find("_PLAYER").GetComponent<Player>();
 		p.Set_Char( go );
 	}
@@ -63,7 +63,7 @@ public class Skin_Item : MonoBehaviour
 		{
 			if( Player.current_skin != _name)
 			{
-				GameObject go = Instantiate( prefab ) as GameObject;
+				GameObject go = Instantiate( prefab );
 				Player p = GameObject.Find("_PLAYER").GetComponent<Player>();
 				p.Set_Char( go );
 				Player.current_skin = _name;

@@ -11,7 +11,7 @@ public class multi_res_anchors : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		float screen_ratio = (float)Screen.height / (float)Screen.width;
+		float screen_ratio = (float)Screen.height / Screen.width;
 		Debug.Log (screen_ratio);
 
 		// Ratio is height over width, so a 1024x768 tablet in portrait gives 1.33. Exact boundary
