@@ -58,8 +58,7 @@ public class Services : MonoBehaviour
 
 	public static void Screen_Never_Sleep()
 	{
-		// -1 equals SleepTimeout.NeverSleep.
-		Screen.sleepTimeout = -1; 
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	public static void Set_Framerate( int f )
