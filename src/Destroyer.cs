@@ -4,9 +4,6 @@ using System.Collections;
 public class Destroyer : MonoBehaviour 
 {
 
-	public Destroyer()
-	{}
-
 	public void Start_Destroy()
 	{
 		GetComponent<Animation>().Play();

@@ -140,23 +140,23 @@ public class Game_Manager : MonoBehaviour
         if(!player.Is_Ready()){
             yield break;
         }
-        List<int> a = new List<int> {
+        List<int> angle_indexes = new List<int> {
             0,1
         };
         // Drops the current angle so a turn always changes angle; with two angles the result is
         // always the other one.
-        a.Remove(current_angle_index); //with out current in new list
-        List<int> b = new List<int> {
+        angle_indexes.Remove(current_angle_index); //with out current in new list
+        List<int> color_indexes = new List<int> {
             0,1,2,3,4
         };
         // Same rule for colours: the next combination is drawn from the four that differ from the
         // current one.
-        b.Remove(current_color_index);
-        int rnd_color_index = Random.Range(0,b.Count);
-        color_manager.Set_Combination(b[rnd_color_index],2f);
-        current_color_index = b[rnd_color_index];
+        color_indexes.Remove(current_color_index);
+        int rnd_color_index = Random.Range(0,color_indexes.Count);
+        color_manager.Set_Combination(color_indexes[rnd_color_index],2f);
+        current_color_index = color_indexes[rnd_color_index];
         GetComponent<AudioSource>().Play();
-        int rnd_angle_index = a[Random.Range(0,a.Count)];
+        int rnd_angle_index = angle_indexes[Random.Range(0,angle_indexes.Count)];
         // The first turn is forced to angle 0, overriding the random pick.
         if(first_time){
             rnd_angle_index = 0;
